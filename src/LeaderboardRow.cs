@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LeaderboardRow : MonoBehaviour {
+
+    public Text leftColumn;
+    public Text rightColumn;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SocialActions : MonoBehaviour {
+
+    public void ShowLeaderboard()
+    {
+        SocialWrapper.instance.ShowLeaderboard();
+    }
+
+    public void ShowAchievements()
+    {
+        SocialWrapper.instance.ShowAchievements();
+    }
+
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class TransitionActions : MonoBehaviour {
+
+    public void Scene(string name)
+    {
+    }
+
+    public void Screen(string name)
+    {
+    }
+
+    public void StartGame()
+    {
+    }
+
+}
