@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class Character
 {
+    public enum Type { Vivi, Flip, Prof };
+
     public delegate void FlatEvent();
     public static event FlatEvent OnCharacterChange;
 

@@ -104,7 +104,7 @@ public class NormalGameOverUI : MonoBehaviour
         
         ending = false;
         
-        if(Game.instance.gameMode == Game.GameMode.Normal)
+        if(Game.instance.gameMode == Game.GameMode.normal)
         {
             scoreText.enabled = true;
             scoreText.text = string.Format("{0:#,###0.#}", Score.score) + " POINTS!";

@@ -62,8 +62,8 @@ public class Planet : MonoBehaviour {
     }
 
     void Update() {
-        // Planets below the view are only cleaned up outside normal mode.
-        if (transform.position.y < FrustumPlane.instance.GetCameraViewPlanet().yMin && Game.instance.playerMode != Game.PlayerMode.normal) {
+        // Planets below the view are destroyed unless the player is dead.
+        if (transform.position.y < FrustumPlane.instance.GetCameraViewPlanet().yMin && Game.instance.playerMode != Game.PlayerMode.dead) {
             Destroy(gameObject);
         }
 

@@ -53,7 +53,7 @@
 			musicSource.volume = musicMuted ? 0.0f : 0.4f;
 
 			//manage the rotation thrusters sound:
-			if (!soundMuted && Game.instance.playerMode == Game.PlayerMode.Normal)
+			if (!soundMuted && Game.instance.playerMode == Game.PlayerMode.orbit)
 			{
 				rotationLoop.volume += (rotationVolume - rotationLoop.volume) * Time.unscaledDeltaTime * 10f;
 			}

@@ -1,0 +1,4 @@
+public interface IStartEnd
+{
+    void End();
+}

@@ -1,0 +1,8 @@
+[System.Serializable]
+public class LeaderboardEntry
+{
+    public string user;
+    public int score;
+    public int rank;
+    public bool isUser;
+}
