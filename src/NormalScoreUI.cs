@@ -145,7 +145,7 @@ public class NormalScoreUI : MonoBehaviour
     {
         // SendMessage is resolved by method name at runtime; renaming SetMultiplier or Target on
         // the receiver breaks it without a compile error.
-        multiplierUI.SendMessage("SetMultiplier", Score.GetMultiplier());
+        multiplierUI.SendMessage("SetMultiplier", (int)Score.GetMultiplier());
         multiplierUI.SendMessage("Target", Game.instance.currentPlanet);
     }
     
