@@ -122,8 +122,8 @@ public class ShipSelectSubmenu : MonoBehaviour, ISubmenu {
 				Purchaser.instance.BuyProductID(currentShip.IAPID);
 			} else {
 				if (Stars.GetCurrent() >= currentShip.cost) {
-					// The cost is passed as-is, so ChangeStars is expected to deduct it.
-					Stars.ChangeStars(currentShip.cost);
+					// ChangeStars adds its argument, so the cost is passed as a negative change.
+					Stars.ChangeStars(-currentShip.cost);
 					Unlocks.Unlock(currentShip.id);
 					currentRotator.Overspin();
 					Unlocks.PickCurrentShip(currentShip.id);
