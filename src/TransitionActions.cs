@@ -6,6 +6,7 @@ public class TransitionActions : MonoBehaviour {
 
     public void Scene(string name)
     {
+        Transition.instance.Scene(name);
     }
 
     public void Screen(string name)
@@ -14,6 +15,7 @@ public class TransitionActions : MonoBehaviour {
 
     public void StartGame()
     {
+        ScreenManager.instance.StartGame();
     }
 
 }
