@@ -218,48 +218,53 @@ public static class Scenes
 		Make.Add<EventSystem>("EventSystem");
 		Make.Add<UIRaycastChecker>("UIRaycastChecker");
 
-		GameObject canvas = Make.Ui("debugCanvas", null, typeof(Canvas));
+		GameObject canvas = Make.Ui("debugCanvas", null, typeof(Canvas), typeof(GraphicRaycaster));
 		((RectTransform)canvas.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
 		DebugCanvasUI debugCanvas = canvas.AddComponent<DebugCanvasUI>();
 		debugCanvas.fpsGraph = Make.Ui("fpsGraph", canvas.transform).AddComponent<FrameTimeGraph>();
 		debugCanvas.fpsGraph.frameBarPrefab = Prefabs.frameBar;
 		debugCanvas.nativeLog = Make.Ui("nativeLog", canvas.transform, typeof(Text)).AddComponent<NativeLog>();
 
-		GameObject screen = Make.Ui("debugScreen", null, typeof(Canvas));
+		GameObject screen = Make.Ui("debugScreen", null, typeof(Canvas), typeof(GraphicRaycaster));
 		((RectTransform)screen.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
 		DebugActions debugActions = screen.AddComponent<DebugActions>();
 		Make.Button("debugToggleButton", screen.transform, debugActions, "Debug").transform.localPosition = new Vector3(0, 800, 0);
 		debugActions.clearAchievementsButton = Make.Button("clearAchievementsButton", screen.transform, debugActions, "ClearAchievementsCache").gameObject;
+		debugActions.clearAchievementsButton.transform.localPosition = new Vector3(300, 650, 0);
 		debugActions.clearAchievementsButton.SetActive(false);
 		BillingActions billing = screen.AddComponent<BillingActions>();
-		Make.Button("restorePurchasesButton", screen.transform, billing, "RestorePurchases");
-		Make.Button("clearPrefsButton", screen.transform, billing, "ClearPrefs");
+		Make.Button("restorePurchasesButton", screen.transform, billing, "RestorePurchases").transform.localPosition = new Vector3(-300, 650, 0);
+		Make.Button("clearPrefsButton", screen.transform, billing, "ClearPrefs").transform.localPosition = new Vector3(0, 650, 0);
 		TransitionActions transitionActions = screen.AddComponent<TransitionActions>();
-		Make.Button("backButton", screen.transform, transitionActions, "Scene", "menu");
-		Make.Ui("deviceInfo", screen.transform, typeof(Text)).AddComponent<DeviceInfo>();
+		Make.Button("backButton", screen.transform, transitionActions, "Scene", "menu").transform.localPosition = new Vector3(-400, 800, 0);
+		Make.Ui("deviceInfo", screen.transform, typeof(Text)).AddComponent<DeviceInfo>().transform.localPosition = new Vector3(0, 500, 0);
 
 		GameObject store = Make.Ui("purchaserTest", screen.transform);
+		store.transform.localPosition = new Vector3(0, 250, 0);
 		store.AddComponent<Purchaser>().shipDatabase = Resources.Load<ShipDatabase>("Ship Database");
 		PurchaserTest test = store.AddComponent<PurchaserTest>();
 		test.myText = Make.Label("myText", store.transform);
 		test.shipList = Make.Label("shipList", store.transform);
 		test.buyButton = Make.Button("buyButton", store.transform);
+		test.buyButton.transform.localPosition = new Vector3(300, 0, 0);
 
 		GameObject rewards = Make.Ui("spfInfo", screen.transform);
+		rewards.transform.localPosition = new Vector3(0, -400, 0);
 		SPFInfoUI info = rewards.AddComponent<SPFInfoUI>();
 		info.artifactsCount = Make.Label("artifactsCount", rewards.transform);
 		info.lockedScreen = Make.Ui("lockedScreen", rewards.transform);
 		Make.Label("lockedText", info.lockedScreen.transform, "COLLECT 5000 ARTIFACTS TO SIGN UP FOR REWARDS");
+		Make.Button("cheatButton", info.lockedScreen.transform, info, "Cheat").transform.localPosition = new Vector3(300, 0, 0);
 		info.createAccountScreen = Make.Ui("createAccountScreen", rewards.transform);
-		Make.Button("cheatButton", info.createAccountScreen.transform, info, "Cheat");
 		SPFRegisterUI register = info.createAccountScreen.AddComponent<SPFRegisterUI>();
 		register.parentUI = info;
 		register.input = Make.Ui("emailInput", info.createAccountScreen.transform).AddComponent<InputField>();
 		register.input.onValueChanged.AddPersistentListener(register, "Validate");
 		register.hintText = Make.Label("hintText", info.createAccountScreen.transform);
 		register.submitButton = Make.Button("submitButton", info.createAccountScreen.transform, register, "Submit");
+		register.submitButton.transform.localPosition = new Vector3(300, 0, 0);
 		info.finishedScreen = Make.Ui("finishedScreen", rewards.transform);
 		Make.Label("finishedText", info.finishedScreen.transform, "YOU ARE SIGNED UP FOR REWARDS");
-		Make.Button("debugResetButton", rewards.transform, info, "DebugResetSPFAccount");
+		Make.Button("debugResetButton", rewards.transform, info, "DebugResetSPFAccount").transform.localPosition = new Vector3(0, -300, 0);
 	}
 }
