@@ -54,7 +54,7 @@ public static class Program
 				Runtime.Frame();
 				break;
 			case "show":
-				foreach (Text t in Runtime.GameObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Text>()).Where(t => t.enabled))
+				foreach (Text t in Runtime.GameObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Text>()).Where(t => t.enabled && t.GetComponentInParent<Canvas>()?.enabled != false))
 				{
 					Console.WriteLine(t.name + ": " + t.text.Replace("\n", " | "));
 				}

@@ -125,7 +125,7 @@ namespace UnityEngine.EventSystems
 			foreach (UI.Graphic g in Runtime.GameObjects.Reverse().SelectMany(o => o.GetComponents<UI.Graphic>()))
 			{
 				Canvas canvas = g.GetComponentInParent<Canvas>();
-				if (!g.isActiveAndEnabled || !g.raycastTarget || canvas == null || !(g.transform is RectTransform rt)) continue;
+				if (!g.isActiveAndEnabled || !g.raycastTarget || canvas == null || !canvas.enabled || !(g.transform is RectTransform rt)) continue;
 				Transform root = canvas.transform.root;
 				Vector3 scale = root.lossyScale;
 				Vector3 p = root.InverseTransformPoint(rt.position);
