@@ -1,27 +1,11 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests
 {
 	static GameObject Go(string name) { return Runtime.GameObjects.Last(g => g.name == name); }
-
-	/// <summary>The scripts' plain static fields back at their declared values, read from a new load of the scripts.</summary>
-	static void Declared()
-	{
-		BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-		Assembly copy = new AssemblyLoadContext(null, true).LoadFromAssemblyPath(typeof(Game).Assembly.Location);
-		foreach (Type t in typeof(Game).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-		{
-			foreach (FieldInfo f in t.GetFields(all).Where(f => !f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsPrimitive || f.FieldType == typeof(string))))
-			{
-				f.SetValue(null, copy.GetType(t.FullName).GetField(f.Name, all).GetValue(null));
-			}
-		}
-	}
 
 	static bool On(string name) { return Runtime.GameObjects.Any(g => g.name == name && g.activeInHierarchy); }
 
@@ -56,7 +40,6 @@ public class MenuTests
 	public void ModeButtonsSwapTheSubmenuAndTheBottomButtonActsOnIt()
 	{
 		Play.Fresh();
-		Declared();
 		Play.Run("wait 1", "click modeShipsButton", "wait 1");
 		Assert.NotNull(Play.Find<ShipSelectSubmenu>());
 		Assert.Null(Play.Find<CharacterSelectSubmenu>());
@@ -147,7 +130,6 @@ public class MenuTests
 	public void PausingOnceDeadDoesNothing()
 	{
 		Play.Fresh();
-		Declared();
 		Play.Run("wait 1", "click startButton", "wait 1");
 		Score.lives = 0;
 		Play.Run("tap", "wait 3");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -15,6 +16,7 @@ using Xunit;
 static class Play
 {
 	static StringWriter log;
+	static Dictionary<FieldInfo, object> declared;
 
 	/// <summary>A new player on a new device: no saved prefs, no scores on the local platform.</summary>
 	public static void Fresh()
@@ -30,14 +32,13 @@ static class Play
 	public static void Restart()
 	{
 		Runtime.Reset();
-		foreach (Type t in typeof(Game).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !t.Name.Contains("<")))
+		if (declared == null)
 		{
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-			{
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			}
-			t.TypeInitializer?.Invoke(null, null);
+			declared = typeof(Game).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !t.Name.Contains("<"))
+				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
 		}
+		foreach (var field in declared) field.Key.SetValue(null, field.Value);
 		log = new StringWriter();
 		Console.SetOut(log);
 		Program.Start();
