@@ -17,13 +17,6 @@ public class TimeAttackTests
 		return time > 0 && (to - ship.up * Vector3.Dot(to, ship.up)).magnitude < next.radius * 0.5f;
 	}
 
-	/// <summary>Play.Fresh, with the board id that Play.Restart leaves null: reflection does not run a class initializer twice.</summary>
-	static void Fresh()
-	{
-		Play.Fresh();
-		SocialWrapper.BOARD_BESTTIME = "YOUR_BESTTIME_LEADERBOARD_ID";
-	}
-
 	static void LandUntilTheEnd()
 	{
 		for (int i = 0; i < 60 * 120 && Game.instance.playerMode != Game.PlayerMode.dead; i++)
@@ -35,7 +28,7 @@ public class TimeAttackTests
 	[Fact]
 	public void FlipRacesTenPlanetsAndTheMenuShowsTheBestTime()
 	{
-		Fresh();
+		Play.Fresh();
 		Play.Run("wait 1", "click nextButton", "click nextButton");
 		Assert.Equal("FLIP", Play.Text("characterFlipTitle"));
 		Assert.Equal("------", Play.Text("scoreText"));
@@ -89,7 +82,7 @@ public class TimeAttackTests
 	[Fact]
 	public void ASlowerRunKeepsTheBestTime()
 	{
-		Fresh();
+		Play.Fresh();
 		PlayerPrefs.SetFloat("besttime", 3f);
 		Play.Run("wait 1", "click nextButton", "click nextButton", "click startButton", "wait 4");
 		LandUntilTheEnd();
