@@ -43,6 +43,7 @@ public static class Scenes
 		sound.rotationLoop.loop = true;
 		sound.rotationLoop.volume = 0.5f;
 		MusicSequencer music = Make.Go("MusicSequencer", null, typeof(AudioSource)).AddComponent<MusicSequencer>();
+		music.GetComponent<AudioSource>().loop = true;
 		music.tracks = new[] { Make.Clip("track 1"), Make.Clip("track 2"), Make.Clip("track 3"), Make.Clip("track 4") };
 		music.levelTwo = 5;
 		music.levelThree = 15;
