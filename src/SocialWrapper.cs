@@ -87,6 +87,7 @@ public class SocialWrapper : MonoBehaviour
 			TrySignOnAwake();
 			return;
 		}
+		Social.ShowLeaderboardUI();
 	}
 
 	///<summary>
@@ -249,6 +250,7 @@ public class SocialWrapper : MonoBehaviour
 			TrySignOnAwake();
 			return;
 		}
+		Social.ShowAchievementsUI();
 	}
 
 	public void ReportScore(int score)
