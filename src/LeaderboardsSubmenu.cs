@@ -46,9 +46,9 @@ public class LeaderboardsSubmenu : MonoBehaviour, ISubmenu {
             FetchCurrentBoard();
         } else
         {
-            SocialWrapper.instance.TrySignOnAwake();
             // Fetches once sign-in completes. The handler stays subscribed to the static event.
             SocialWrapper.OnSignIn += FetchCurrentBoard;
+            SocialWrapper.instance.TrySignOnAwake();
         }
     }
 
