@@ -451,8 +451,8 @@ public class Game : MonoBehaviour
 
     public static string ConvertFloatToTime(float input)
     {
-        // convert input to time
-        System.TimeSpan span = System.TimeSpan.FromSeconds(input);
+        // convert input to time, rounded to the nearest millisecond
+        System.TimeSpan span = System.TimeSpan.FromMilliseconds(System.Math.Round(input * 1000.0, System.MidpointRounding.AwayFromZero));
         string milliseconds = (span.Milliseconds / 10).ToString("D2");
         string s = string.Format("{0:D2}:{1:D2}:{2}", span.Minutes, span.Seconds, milliseconds);
 
