@@ -62,7 +62,6 @@ namespace UnityEngine
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             if (!boards.TryGetValue(board, out var list)) boards[board] = list = new List<LocalScore>();
-            list.RemoveAll(s => s.userID == user.id);
             list.Add(new LocalScore { leaderboardID = board, value = score, userID = user.id, date = DateTime.Now });
             callback?.Invoke(true);
         }
