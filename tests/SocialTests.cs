@@ -5,21 +5,6 @@ using Xunit;
 
 public class SocialTests
 {
-	// Play.Restart zeroes the scripts' statics, and the runtime does not run a type initializer twice:
-	// keep the board ids as the game declares them and put them back after a fresh start.
-	static string[] boards;
-
-	[System.Runtime.CompilerServices.ModuleInitializer]
-	internal static void KeepBoards() { boards = new[] { SocialWrapper.BOARD_HIGHSCORE, SocialWrapper.BOARD_MOSTPLANETS, SocialWrapper.BOARD_BESTTIME }; }
-
-	static void Fresh()
-	{
-		Play.Fresh();
-		SocialWrapper.BOARD_HIGHSCORE = boards[0];
-		SocialWrapper.BOARD_MOSTPLANETS = boards[1];
-		SocialWrapper.BOARD_BESTTIME = boards[2];
-	}
-
 	static int Rows() { return Runtime.GameObjects.Count(g => g.activeInHierarchy && g.GetComponent<LeaderboardRow>() != null); }
 
 	static void Board(string title, string user, string score)
@@ -32,7 +17,7 @@ public class SocialTests
 	[Fact]
 	public void LeaderboardsOpenOnTheCharactersBoardAndSwitchWithNextAndFlick()
 	{
-		Fresh();
+		Play.Fresh();
 		SocialWrapper.instance.ReportScore(1234);
 		SocialWrapper.instance.ReportScore(200);
 		SocialWrapper.instance.ReportPlanets(7);
@@ -57,7 +42,7 @@ public class SocialTests
 	[Fact]
 	public void AClassicGameOverPutsScoreAndPlanetsOnTheBoards()
 	{
-		Fresh();
+		Play.Fresh();
 		Play.Run("wait 1", "click startButton", "wait 2");
 		// Tap when the ship heads for a planet until it lands once, then tap it away from every planet until the game is over.
 		for (int f = 0; f < 3000 && Score.GetHighScore() == 0; f++)
@@ -81,7 +66,7 @@ public class SocialTests
 	[Fact]
 	public void AClaimedTierReachesThePlatformAndIsNotReportedAgainAfterARestart()
 	{
-		Fresh();
+		Play.Fresh();
 		Achievements.instance.OnMultiplierChange(10);
 		Play.Run("wait 1", "click modeInfoButton", "click achievementsButton");
 		Assert.Contains("Achievement ach_multiplier_bronze: 100%", Play.Log);
@@ -96,7 +81,7 @@ public class SocialTests
 	[Fact]
 	public void SocialButtonsSignInFirstThenOpenThePlatformScreens()
 	{
-		Fresh();
+		Play.Fresh();
 		Social.ResetLocalPlatform();
 		Play.Run("wait 1", "click modeInfoButton", "click leaderboardButton");
 		Assert.True(Social.localUser.authenticated);
@@ -111,7 +96,7 @@ public class SocialTests
 	[Fact]
 	public void AnEmptyBoardSignsInAndSaysSoAndOfflineSaysNoNetwork()
 	{
-		Fresh();
+		Play.Fresh();
 		Social.ResetLocalPlatform();
 		Play.Run("wait 1", "click modeLeaderboardsButton");
 		Assert.True(Social.localUser.authenticated);
@@ -130,7 +115,7 @@ public class SocialTests
 	[Fact]
 	public void AResultForABoardTheUserHasLeftIsDropped()
 	{
-		Fresh();
+		Play.Fresh();
 		SocialWrapper.instance.ReportScore(1234);
 		SocialWrapper.instance.ReportPlanets(7);
 		Play.Run("wait 1", "click modeLeaderboardsButton", "click nextButton");
