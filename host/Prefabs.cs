@@ -61,7 +61,6 @@ static class Prefabs
 		});
 		popup = Make.UiPrefab("Popup", go =>
 		{
-			go.AddComponent<FadeText>().col = Color.white;
 			go.AddComponent<DestroyTimer>().timer = 1.5f;
 			Make.Label("popupText", go.transform);
 		});
@@ -181,7 +180,7 @@ static class Prefabs
 		});
 	}
 
-	/// <summary>A popup prefab: a fading text that shows its words and goes after a while.</summary>
+	/// <summary>A popup prefab: a text that shows its words and goes after a while.</summary>
 	static GameObject Popup(string words)
 	{
 		GameObject go = Object.Instantiate(popup);
