@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
@@ -36,7 +37,7 @@ static class Play
 			{
 				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			}
-			t.TypeInitializer?.Invoke(null, null);
+			if (t.TypeInitializer != null) Initialize(t.TypeInitializer);
 		}
 		log = new StringWriter();
 		Console.SetOut(log);
@@ -65,5 +66,15 @@ static class Play
 	public static string Text(string name)
 	{
 		return Runtime.GameObjects.Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<UnityEngine.UI.Text>()).First(t => t != null).text;
+	}
+
+	/// <summary>Runs a type's static initializer again, as a new process would (reflection's Invoke only runs it once).</summary>
+	static void Initialize(ConstructorInfo typeInitializer)
+	{
+		DynamicMethod run = new DynamicMethod("Initialize", null, Type.EmptyTypes, typeInitializer.DeclaringType, true);
+		ILGenerator il = run.GetILGenerator();
+		il.Emit(OpCodes.Call, typeInitializer);
+		il.Emit(OpCodes.Ret);
+		run.Invoke(null, null);
 	}
 }
