@@ -97,6 +97,7 @@ public static class Scenes
 		gameCanvasUI.timedUIPrefab = Prefabs.timedScoreUI;
 		GameScreenActions actions = gameCanvas.AddComponent<GameScreenActions>();
 		actions.planetDebugText = Make.Label("planetDebugText", gameCanvas.transform);
+		actions.planetDebugText.gameObject.AddComponent<FadeText>().col = Color.white;
 		Make.Button("pauseButton", gameCanvasUI.parentGroup.transform, actions, "TogglePause");
 		screens.gameGameObject = gameObject;
 		screens.gameCanvasObject = gameCanvas;
