@@ -25,6 +25,7 @@ static class Play
 		Social.ResetLocalPlatform();
 		UnityEngine.Purchasing.UnityPurchasing.ResetForTest();
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		UnityEngine.Random.InitState(1);
 		Restart();
 	}
 
