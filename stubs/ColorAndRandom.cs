@@ -107,40 +107,18 @@ namespace UnityEngine
 
         public Color Evaluate(float time)
         {
-            Color c = Color.white;
-            int n = m_ColorKeys.Length;
-            if (n > 0)
-            {
-                if (time <= m_ColorKeys[0].time) c = m_ColorKeys[0].color;
-                else if (time >= m_ColorKeys[n - 1].time) c = m_ColorKeys[n - 1].color;
-                else
-                    for (int i = 1; i < n; i++)
-                        if (time <= m_ColorKeys[i].time)
-                        {
-                            GradientColorKey k0 = m_ColorKeys[i - 1], k1 = m_ColorKeys[i];
-                            c = Color.Lerp(k0.color, k1.color, Mathf.InverseLerp(k0.time, k1.time, time));
-                            break;
-                        }
-            }
-
-            float alpha = 1f;
-            n = m_AlphaKeys.Length;
-            if (n > 0)
-            {
-                if (time <= m_AlphaKeys[0].time) alpha = m_AlphaKeys[0].alpha;
-                else if (time >= m_AlphaKeys[n - 1].time) alpha = m_AlphaKeys[n - 1].alpha;
-                else
-                    for (int i = 1; i < n; i++)
-                        if (time <= m_AlphaKeys[i].time)
-                        {
-                            GradientAlphaKey k0 = m_AlphaKeys[i - 1], k1 = m_AlphaKeys[i];
-                            alpha = Mathf.Lerp(k0.alpha, k1.alpha, Mathf.InverseLerp(k0.time, k1.time, time));
-                            break;
-                        }
-            }
-
-            c.a = alpha;
+            Color c = Sample(m_ColorKeys, k => k.time, k => k.color, Color.Lerp, time, Color.white);
+            c.a = Sample(m_AlphaKeys, k => k.time, k => k.alpha, Mathf.Lerp, time, 1f);
             return c;
+        }
+
+        static T Sample<K, T>(K[] keys, Func<K, float> at, Func<K, T> value, Func<T, T, float, T> lerp, float time, T none)
+        {
+            if (keys.Length == 0) return none;
+            if (time <= at(keys[0])) return value(keys[0]);
+            for (int i = 1; i < keys.Length; i++)
+                if (time <= at(keys[i])) return lerp(value(keys[i - 1]), value(keys[i]), Mathf.InverseLerp(at(keys[i - 1]), at(keys[i]), time));
+            return value(keys[keys.Length - 1]);
         }
     }
 
