@@ -56,9 +56,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; }
         public bool availableToPurchase => true;
         public bool hasReceipt => UnityPurchasing.IsPaid(definition.id);
-        public string receipt => hasReceipt
-            ? "{\"Store\":\"StandIn\",\"TransactionID\":\"test-" + definition.id + "\",\"Payload\":\"\"}"
-            : null;
     }
 
     public class ProductCollection
