@@ -156,8 +156,6 @@ static class Prefabs
 			ui.scoreText.gameObject.AddComponent<TextExpander>();
 			ui.livesText = Make.Label("livesText", go.transform, "LIVES");
 			ui.planetCounterText = Make.Label("planetCounterText", go.transform, "0");
-			ui.AdButton = Make.Ui("AdButton", go.transform);
-			ui.RestartMenu = Make.Ui("RestartMenu", go.transform);
 			GameObject multiplier = Make.Ui("multiplierUI", go.transform);
 			MultiplierLeadUI lead = multiplier.AddComponent<MultiplierLeadUI>();
 			lead.multiplierParticleSystemPrefab = multiplierParticles;
@@ -165,10 +163,6 @@ static class Prefabs
 			lead.gradient = Make.Gradient(Color.white, Color.red);
 			multiplier.AddComponent<FollowObject>();
 			ui.multiplierUI = multiplier;
-			ui.inARowUI = Make.Ui("inARowUI", go.transform);
-			ui.soFastUI = Make.Ui("soFastUI", go.transform);
-			ui.skippedUI = Make.Ui("skippedUI", go.transform);
-			ui.pointsAddedUI = Make.Ui("pointsAddedUI", go.transform);
 			ui.livesBar = Make.Ui("livesBar", go.transform);
 			for (int i = 0; i < 5; i++) Make.Ui("life" + i, ui.livesBar.transform, typeof(Image));
 			ui.shipEmpty = Make.Sprite();

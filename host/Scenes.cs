@@ -42,6 +42,8 @@ public static class Scenes
 		sound.rotationLoop = Make.Add<AudioSource>("rotationLoop", soundObject.transform);
 		sound.rotationLoop.loop = true;
 		sound.rotationLoop.volume = 0.5f;
+		sound.rotationLoop.clip = Make.Clip("thrusters");
+		sound.rotationLoop.Play();
 		MusicSequencer music = Make.Go("MusicSequencer", null, typeof(AudioSource)).AddComponent<MusicSequencer>();
 		music.GetComponent<AudioSource>().loop = true;
 		music.tracks = new[] { Make.Clip("track 1"), Make.Clip("track 2"), Make.Clip("track 3"), Make.Clip("track 4") };
@@ -104,7 +106,6 @@ public static class Scenes
 		screens.soFastTransform = Make.Ui("soFastTransform", gameCanvas.transform).transform;
 		screens.inARowTransform = Make.Ui("inARowTransform", gameCanvas.transform).transform;
 		screens.skippedTransform = Make.Ui("skippedTransform", gameCanvas.transform).transform;
-		Prefabs.normalScoreUI.GetComponentInChildren<FollowObject>().canvas = gameCanvas.GetComponent<Canvas>();
 		Pause(gameCanvas.transform, actions);
 
 		GameObject gameOverCanvas = Make.Ui("gameOverCanvas", null, typeof(Canvas));
@@ -113,11 +114,9 @@ public static class Scenes
 		gameOver.scoreText = Make.Label("scoreText", gameOver.mainMesh);
 		gameOver.planetsText = Make.Label("planetsText", gameOver.mainMesh);
 		gameOver.starsText = Make.Label("starsText", gameOver.mainMesh);
-		gameOver.planetsCountContainer = gameOver.planetsText.gameObject;
 		gameOver.highscoreParticle = Prefabs.highscoreParticle;
 		gameOver.particleHolder = Make.Go("particleHolder", gameOver.mainMesh).transform;
 		gameOver.starRenderers = new Renderer[] { Make.Mesh("star1", gameOver.mainMesh, Prefabs.colors[0]), Make.Mesh("star2", gameOver.mainMesh, Prefabs.colors[1]), Make.Mesh("star3", gameOver.mainMesh, Prefabs.colors[2]) };
-		transition.gameOverUI = gameOver;
 
 		screens.menuGameObject = MainMenu();
 	}

@@ -287,7 +287,7 @@ public class NewMainMenuController : MonoBehaviour, IBeginDragHandler, IEndDragH
 		startButton.enabled = (whichCharacter != (int) Character.Type.Prof);
 		startButtonUnlitToggle.Toggle(whichCharacter != (int) Character.Type.Prof);
 
-		Renderer background = characterBackground.GetComponentInChildren<Renderer>(true);
+		Renderer background = characterBackground.GetComponentInChildren<Renderer>();
 		background.material = characterBackgroundMaterials[whichCharacter%3];
 	}
 

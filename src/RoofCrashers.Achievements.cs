@@ -45,6 +45,7 @@ public class Achievements : MonoBehaviour
 	{
 		this.ResetPlanetsInRow();
 		this.ResetSkippedInARow();
+		this.ResetFastInARow();
 	}
 
 	public void OnLandedFast()

@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return transformField; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return activeField; } }
 
 		public bool activeInHierarchy
 		{
@@ -84,8 +83,8 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
-			List<T> found = new List<T>();
-			Collect(transformField, found, includeInactive);
+			List<T> found = new List<T>(GetComponents<T>());
+			foreach (Transform child in transformField) Collect(child, found, includeInactive);
 			return found.ToArray();
 		}
 

@@ -90,8 +90,6 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
 
-		public void StopAllCoroutines() { Runtime.StopCoroutines(this); }
-
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -117,7 +115,6 @@ namespace UnityEngine
 			return so;
 		}
 
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 	}
 
 	public class YieldInstruction { }

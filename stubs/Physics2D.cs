@@ -9,10 +9,9 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 
 		internal virtual float WorldRadius { get { return 0; } }
-		internal Vector2 Center { get { return (Vector2)transform.position + offset; } }
+		internal Vector2 Center { get { return (Vector2)transform.position; } }
 	}
 
 	public class CircleCollider2D : Collider2D
@@ -32,7 +31,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
 		public float distance;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -96,9 +94,8 @@ namespace UnityEngine
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				float along = Mathf.Clamp(Vector2Dot(c.Center - origin, dir), 0, distance);
-				Vector2 closest = origin + dir * along;
-				if ((closest - c.Center).magnitude > c.WorldRadius) continue;
-				hits.Add(new RaycastHit2D { collider = c, point = closest, distance = along });
+				if ((origin + dir * along - c.Center).magnitude > c.WorldRadius) continue;
+				hits.Add(new RaycastHit2D { collider = c, distance = along });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}

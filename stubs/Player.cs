@@ -52,7 +52,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; private set; }
 		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
 
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
@@ -119,7 +118,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("WARNING: " + message); }
 		public static void LogError(object message) { Console.WriteLine("ERROR: " + message); }
 		public static void LogException(Exception e) { Console.WriteLine("EXCEPTION: " + e); }
 	}

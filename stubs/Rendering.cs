@@ -48,7 +48,6 @@ namespace UnityEngine
 
 		public static Shader Find(string name) { return new Shader { name = name }; }
 		public static void SetGlobalFloat(string name, float value) { globals[name] = value; }
-		public static float GetGlobalFloat(string name) { return globals.TryGetValue(name, out float v) ? v : 0; }
 	}
 
 	public class Material : Object
@@ -75,12 +74,9 @@ namespace UnityEngine
 		public void SetColor(string name, Color value) { properties[name] = value; }
 		public Color GetColor(string name) { return Get<Color>(name); }
 		public void SetTexture(string name, Texture value) { properties[name] = value; }
-		public Texture GetTexture(string name) { return Get<Texture>(name); }
 		public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST"] = value; }
-		public Vector2 GetTextureOffset(string name) { return Get<Vector2>(name + "_ST"); }
 		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
 		public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-		public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
 	}
 
 	public class Renderer : Component
@@ -148,7 +144,6 @@ namespace UnityEngine
 	{
 		float alphaField = 1;
 		public bool interactable = true;
-		public bool blocksRaycasts = true;
 
 		public float alpha { get { return alphaField; } set { alphaField = Mathf.Clamp01(value); } }
 	}
@@ -158,7 +153,6 @@ namespace UnityEngine
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
 
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 	}
 
 	public class AudioClip : Object
@@ -198,12 +192,6 @@ namespace UnityEngine
 		{
 			playing = true;
 			startedAt = Time.unscaledTime;
-		}
-
-		public void Stop()
-		{
-			playing = false;
-			offset = 0;
 		}
 	}
 
@@ -285,7 +273,6 @@ namespace UnityEngine
 		public NoiseModule noise { get { return new NoiseModule { ps = this }; } }
 		public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule { ps = this }; } }
 		public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule { ps = this }; } }
-		public int particleCount { get { return particles.Length; } }
 
 		public void SetParticles(Particle[] values, int size) { particles = values.Take(size).ToArray(); }
 	}

@@ -161,7 +161,7 @@ namespace UnityEngine
 
 		internal static void WakeTree(GameObject root)
 		{
-			if (loading || root.isPrefab) return;
+			if (loading || root.isPrefab || !root.activeInHierarchy) return;
 			foreach (Behaviour b in root.GetComponentsInChildren<Behaviour>()) Wake(b);
 		}
 
@@ -271,11 +271,6 @@ namespace UnityEngine
 			coroutines.Add(co);
 			Step(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner)) co.done = true;
 		}
 
 		static void StepCoroutines()

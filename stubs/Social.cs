@@ -20,11 +20,9 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; }
         long value { get; }
         string userID { get; }
         int rank { get; }
-        DateTime date { get; }
     }
 
     internal class LocalUser : ILocalUser
@@ -41,11 +39,9 @@ namespace UnityEngine.SocialPlatforms
 
     internal class LocalScore : IScore
     {
-        public string leaderboardID { get; internal set; }
         public long value { get; internal set; }
         public string userID { get; internal set; }
         public int rank { get; internal set; }
-        public DateTime date { get; internal set; }
     }
 }
 
@@ -62,7 +58,7 @@ namespace UnityEngine
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             if (!boards.TryGetValue(board, out var list)) boards[board] = list = new List<LocalScore>();
-            list.Add(new LocalScore { leaderboardID = board, value = score, userID = user.id, date = DateTime.Now });
+            list.Add(new LocalScore { value = score, userID = user.id });
             callback?.Invoke(true);
         }
 

@@ -23,8 +23,6 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) { return children[index]; }
 
-		public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
-
 		public void SetSiblingIndex(int index)
 		{
 			if (parentField == null) return;
@@ -33,8 +31,6 @@ namespace UnityEngine
 		}
 
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
 		public Transform Find(string path)
 		{
@@ -85,8 +81,6 @@ namespace UnityEngine
 			return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
 		public Vector3 position
 		{
 			get { return parentField == null ? localPosition : parentField.TransformPoint(localPosition); }
@@ -103,8 +97,6 @@ namespace UnityEngine
 		{
 			get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); }
 		}
-
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 

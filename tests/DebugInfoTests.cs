@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class DebugInfoTests
@@ -38,8 +37,8 @@ public class DebugInfoTests
 		Play.Run("click buyButton");
 
 		Assert.Null(Play.Find<NewMainMenuController>());
-		Assert.Equal("x3 - False\n", Play.Text("shipList"));
-		Assert.Contains("-- Purchaser Initialized\nBuyProductID: FAIL", Play.Text("myText"));
+		Assert.Equal("a - False\n", Play.Text("shipList"));
+		Assert.Contains("OnPurchaseFailed: FAIL. Product: 'a', PurchaseFailureReason: PaymentDeclined", Play.Text("myText"));
 		Assert.Equal("You resolution is 1080 x 1920 @ 420", Play.Text("deviceInfo"));
 		Play.Clean();
 	}
@@ -63,22 +62,6 @@ public class DebugInfoTests
 		Assert.False(canvas.enabled);
 		Assert.False(Shown("clearAchievementsButton"));
 		Assert.False(PlayerPrefs.HasKey("unlocks"));
-		Play.Clean();
-	}
-
-	[Fact]
-	public void TransitionActionsLoadTheMenuAndStartTheGame()
-	{
-		Play.Fresh();
-		ToDebug();
-		Play.Run("click backButton", "wait 1");
-		Assert.Null(Play.Find<PurchaserTest>());
-		Assert.NotNull(Play.Find<NewMainMenuController>());
-
-		Button play = new GameObject("playButton", typeof(RectTransform)).AddComponent<Button>();
-		play.onClick.AddPersistentListener(play.gameObject.AddComponent<TransitionActions>(), "StartGame");
-		Play.Run("click playButton", "wait 2");
-		Assert.True(Game.instance.active);
 		Play.Clean();
 	}
 

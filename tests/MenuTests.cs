@@ -73,10 +73,13 @@ public class MenuTests
 		Assert.False(Sound.instance.soundMuted || Sound.instance.musicMuted || On("soundMuteCross"));
 		Play.Run("click soundMuteButton", "click startButton", "wait 0.1");
 		Assert.False(On("Sound Effect(Clone)"));
+		Assert.True(Sound.instance.rotationLoop.volume < 0.2f);
 		Play.Run("click pauseButton", "wait 1", "click soundButton", "wait 1");
 		Assert.False(Sound.instance.soundMuted);
 		Assert.True(Sound.instance.musicMuted && On("musicCross") && !On("soundCross"));
-		Play.Run("click musicButton", "click pauseButton", "wait 1", "tap", "wait 0.1");
+		Play.Run("click musicButton", "click pauseButton", "wait 1");
+		Assert.True(Sound.instance.rotationLoop.isPlaying && Sound.instance.rotationLoop.volume > 0.45f);
+		Play.Run("tap", "wait 0.1");
 		Assert.False(Sound.instance.musicMuted);
 		Assert.True(On("Sound Effect(Clone)"));
 		AudioSource music = Play.Find<MusicSequencer>().GetComponent<AudioSource>();

@@ -63,7 +63,7 @@ public class ShipTests
 		Assert.Equal("STAR CRUISER", Play.Text("shipTitle"));
 		Assert.Equal("$0.99", Play.Text("IAPPrice"));
 		Play.Run("click buyUnlockEquipButton", "wait 1");
-		Assert.Contains("OnPurchaseFailed: FAIL. Product: 'x3'", Play.Log);
+		Assert.Contains("OnPurchaseFailed: FAIL. Product: 'a'", Play.Log);
 		Assert.False(Unlocks.IsUnlocked("44"));
 		Assert.Equal("BUY NOW", Play.Text("buyNowTitle"));
 		Assert.Equal("41", Unlocks.currentShipID);
@@ -75,7 +75,7 @@ public class ShipTests
 	public void APaidPurchaseUnlocksTheShipAndANewStartFindsItsReceipt()
 	{
 		ShipsModeWithStars(0);
-		UnityPurchasing.MarkPaidForTest("x3");
+		UnityPurchasing.MarkPaidForTest("a");
 		Play.Run("click nextButton", "wait 1", "click buyUnlockEquipButton", "wait 1");
 		Assert.True(Unlocks.IsUnlocked("44"));
 		Assert.Equal("EQUIP", Play.Text("equipTitle"));

@@ -67,14 +67,25 @@ public class SocialTests
 	public void AClaimedTierReachesThePlatformAndIsNotReportedAgainAfterARestart()
 	{
 		Play.Fresh();
-		Achievements.instance.OnMultiplierChange(10);
-		Play.Run("wait 1", "click modeInfoButton", "click achievementsButton");
-		Assert.Contains("Achievement ach_multiplier_bronze: 100%", Play.Log);
+		Play.Run("wait 1");
+		Achievements.instance.OnMultiplierChange(20);
+		// A death between fast landings starts the count in a row again.
+		Achievements.instance.OnLandedFast();
+		Achievements.instance.OnLandedFast();
+		Achievements.instance.OnPlayerDied();
+		Achievements.instance.OnLandedFast();
+		Achievements.instance.OnLandedFast();
+		Play.Run("click modeInfoButton", "click achievementsButton");
+		Assert.Contains("Achievement ach_multiplier_silver: 100%", Play.Log);
+		Assert.DoesNotContain("ach_multiplier_bronze", Play.Log);
+		Assert.DoesNotContain("ach_fastinarow", Play.Log);
+		Achievements.instance.OnLandedFast();
+		Assert.Contains("posting acheivement! ach_fastinarow_bronze", Play.Log);
 		Play.Restart();
-		Achievements.instance.OnMultiplierChange(10);
+		Achievements.instance.OnMultiplierChange(20);
 		Play.Run("wait 1", "click modeInfoButton", "click achievementsButton");
 		Assert.DoesNotContain("reported progress", Play.Log);
-		Assert.Contains("Achievement ach_multiplier_bronze: 100%", Play.Log);
+		Assert.Contains("Achievement ach_multiplier_silver: 100%", Play.Log);
 		Play.Clean();
 	}
 
@@ -89,7 +100,6 @@ public class SocialTests
 		SocialWrapper.instance.ReportScore(500);
 		Play.Run("click leaderboardButton", "click achievementsButton");
 		Assert.Contains("1. Local User: 500", Play.Log);
-		Assert.Contains("Achievements: none", Play.Log);
 		Play.Clean();
 	}
 

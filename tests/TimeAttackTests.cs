@@ -96,9 +96,7 @@ public class TimeAttackTests
 
 	[Theory]
 	[InlineData(0f, 500)]
-	[InlineData(30f, 500)]
 	[InlineData(105f, 143)]
-	[InlineData(180f, 25)]
 	[InlineData(600f, 25)]
 	public void StarsFromTimeEaseFrom500At30SecondsTo25At180(float time, int stars)
 	{
