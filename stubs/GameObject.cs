@@ -79,7 +79,7 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
