@@ -284,6 +284,5 @@ namespace UnityEngine
 
         public Vector3 origin { get; set; }
         public Vector3 direction { get => m_Direction; set => m_Direction = value.normalized; }
-
     }
 }

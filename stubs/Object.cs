@@ -114,7 +114,6 @@ namespace UnityEngine
 			so.name = string.Empty;
 			return so;
 		}
-
 	}
 
 	public class YieldInstruction { }

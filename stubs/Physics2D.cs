@@ -94,7 +94,8 @@ namespace UnityEngine
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				float along = Mathf.Clamp(Vector2Dot(c.Center - origin, dir), 0, distance);
-				if ((origin + dir * along - c.Center).magnitude > c.WorldRadius) continue;
+				Vector2 closest = origin + dir * along;
+				if ((closest - c.Center).magnitude > c.WorldRadius) continue;
 				hits.Add(new RaycastHit2D { collider = c, distance = along });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
