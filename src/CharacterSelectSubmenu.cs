@@ -71,8 +71,8 @@ public class CharacterSelectSubmenu : MonoBehaviour, ISubmenu
 
     public void OnNextPressed()
     {
-        // Steps back one place and wraps from 0 to 2.
-        internalIndex = (internalIndex - 1 + 3) % 3;
+        // Steps on one place and wraps from 2 to 0.
+        internalIndex = (internalIndex + 1) % 3;
         SpawnCharacter(internalIndex);
         if (internalIndex != 2)
         {

@@ -46,7 +46,7 @@ public class LeaderboardsSubmenu : MonoBehaviour, ISubmenu {
             FetchCurrentBoard();
         } else
         {
-            // Fetches once sign-in completes. The handler stays subscribed to the static event.
+            // Fetches once sign-in completes; OnDestroy unsubscribes from the static event.
             SocialWrapper.OnSignIn += FetchCurrentBoard;
             SocialWrapper.instance.TrySignOnAwake();
         }
@@ -220,6 +220,11 @@ public class LeaderboardsSubmenu : MonoBehaviour, ISubmenu {
         }
 
         SocialWrapper.instance.LoadLeaderboardData(currentBoardID, OnDataReturn);
+    }
+
+    void OnDestroy()
+    {
+        SocialWrapper.OnSignIn -= FetchCurrentBoard;
     }
 
     void Update()

@@ -13,12 +13,12 @@ public class NativeLog : MonoBehaviour
 
 	private void Awake()
 	{
-		// A duplicate destroys its own object, yet the assignment below still runs and replaces
-		// the instance.
+		// A duplicate destroys its own object and leaves the instance as it is.
 		if (instance != null)
 		{
 			Debug.Log("we had two nativelogs somehow?");
 			Destroy(gameObject);
+			return;
 		}
 		instance = this;
 		text = GetComponent<Text>();

@@ -89,6 +89,7 @@ public class NewMainMenuController : MonoBehaviour, IBeginDragHandler, IEndDragH
 	private GameObject [] shopMeshes;
 	private GameObject [] characterMeshes;
 	private Vector2 flickDelta;
+	private Material starsIconMaterial;
 
 	public enum ShopTypes {buy_now, unlock, equip};
 	public enum MenuMode { character, ships, leaderboards, info, off};
@@ -236,7 +237,8 @@ public class NewMainMenuController : MonoBehaviour, IBeginDragHandler, IEndDragH
 	/// </summary>
 	IEnumerator BlinkSequence() {
 		Renderer renderer = starsIcon.GetComponent<Renderer>();
-		Material origin = renderer.material;
+		if (starsIconMaterial == null) starsIconMaterial = renderer.material;
+		Material origin = starsIconMaterial;
 		for (int i = 0; i < 4; i++) {
 			renderer.material = dimMaterial;
 			starsText.enabled = false;

@@ -63,8 +63,7 @@ public class NormalScoreUI : MonoBehaviour
     }
 
 	/// <summary>
-	/// Subscribed in Start but removed in OnDisable, so re-enabling this object does not subscribe
-	/// again.
+	/// Subscribed in Start and removed in OnDestroy, so a hidden overlay still follows the score.
 	/// </summary>
 	void Start()
 	{
@@ -83,7 +82,7 @@ public class NormalScoreUI : MonoBehaviour
 		UpdatePlanets ();
 	}
 	
-	void OnDisable()
+	void OnDestroy()
 	{
 		Score.OnScoreChange -= UpdateScore;
 		Score.OnLivesChange -= UpdateLivesBar;

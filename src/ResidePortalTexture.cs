@@ -4,12 +4,13 @@ public class ResidePortalTexture : MonoBehaviour {
 	public Camera portalInputCamera;
 	public Renderer portalRenderer;
 
+	RenderTexture texture;
 
 	void Start () {
 		Material material = portalRenderer.material;
 
 		// Sized to the screen once at start, with a 24-bit depth buffer.
-		RenderTexture texture = new RenderTexture(Screen.width, Screen.height, 24);
+		texture = new RenderTexture(Screen.width, Screen.height, 24);
 
 		// Any previous target is released so it does not keep its GPU memory.
 		if(portalInputCamera.targetTexture != null) {
@@ -20,6 +21,12 @@ public class ResidePortalTexture : MonoBehaviour {
 		material.SetTexture("_textureA", texture);
 	}
 
+
+	void OnDestroy () {
+		if(texture != null) {
+			texture.Release();
+		}
+	}
 
 	void Update () {
 	}

@@ -20,7 +20,7 @@ public class Artifacts
     public static void ChangeArtifacts(int delta)
     {
         // A negative result is only logged and is still applied. For example, 3 plus -5 stores -2.
-        if (Artifacts.localArtifacts + delta < 0)
+        if (Artifacts.GetCurrent() + delta < 0)
         {
             Debug.Log("Change in artifacts went negative!");
         }

@@ -58,11 +58,11 @@ public class Score {
 
     public static void IncreaseTime()
     {
-        ShowMultiplier();
         if (timeMultiplier > 1)
             timeMultiplier += 3;
         else
             timeMultiplier++;
+        ShowMultiplier();
         if (!soFastStreak)
         {
             Fire(OnFast);

@@ -88,7 +88,7 @@ public class ShopItemUI : MonoBehaviour
         OnUnlockChange();
     }
     
-    void OnDisable()
+    void OnDestroy()
     {
         Stars.OnPointsChange -= OnPointsChange;
         Unlocks.OnUnlock -= OnUnlockChange;

@@ -185,7 +185,7 @@ public class SocialWrapper : MonoBehaviour
 
 				LeaderboardEntry entry = new LeaderboardEntry();
 				entry.score = (int)score.value;
-				entry.user = FindUser(users, score.userID).userName;
+				entry.user = FindUser(users, score.userID)?.userName ?? string.Empty;
 				entries[i] = entry;
 			}
 

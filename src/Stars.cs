@@ -24,7 +24,7 @@ public class Stars
 
 	public static void ChangeStars(int delta)
 	{
-		if (localPoints + delta < 0)
+		if (GetCurrent() + delta < 0)
 		{
 			Debug.Log("Change in points went negative!");
 		}
@@ -44,7 +44,7 @@ public class Stars
 
 	public static bool CanAfford(int delta)
 	{
-		if (localPoints + delta >= 0) return true;
+		if (GetCurrent() + delta >= 0) return true;
 
 		return false;
 	}

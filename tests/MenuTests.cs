@@ -21,12 +21,12 @@ public class MenuTests
 		Assert.True(On("characterFlipTitle") && On("bestTimeTitle") && On("timeAttackModeTitle"));
 		Assert.Equal("------", Play.Text("scoreText"));
 		Assert.Equal(1, PlayerPrefs.GetInt("character"));
-		Play.Run("click nextButton", "click nextButton", "wait 1", "click startButton", "wait 1");
+		Play.Run("click nextButton", "wait 1", "click startButton", "wait 1");
 		Assert.True(On("characterProfTitle") && On("classifiedModeTitle"));
 		Assert.Equal("LOCKED", Play.Text("scoreText"));
 		Assert.Contains("no clickable button startButton", Play.Log);
 		Assert.False(Game.instance.active);
-		Assert.Equal(0, PlayerPrefs.GetInt("character"));
+		Assert.Equal(1, PlayerPrefs.GetInt("character"));
 		Play.Run("drag -300", "wait 1");
 		Play.Restart();
 		Play.Run("wait 1");

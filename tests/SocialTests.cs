@@ -33,7 +33,7 @@ public class SocialTests
 		Board("Most Planets", "LOCAL USER", "7");
 		Assert.Equal(1, Rows());
 
-		Play.Run("click modeCharactersButton", "click nextButton", "click nextButton", "click modeLeaderboardsButton");
+		Play.Run("click modeCharactersButton", "click nextButton", "click modeLeaderboardsButton");
 		Assert.Equal(1, Character.Current());
 		Board("Best Time", "LOCAL USER", "00:59:32");
 		Play.Clean();
@@ -112,6 +112,12 @@ public class SocialTests
 		Assert.True(Social.localUser.authenticated);
 		Assert.Equal("High Score", Play.Text("title"));
 		Assert.Equal("Couldn't load scores", Play.Text("statusText"));
+
+		// Left, signed out and opened again: only the open submenu fetches on the next sign-in.
+		Play.Run("click modeCharactersButton");
+		Social.ResetLocalPlatform();
+		Play.Run("click modeLeaderboardsButton");
+		Assert.Equal(2, Play.Log.Split("zero scores").Length - 1);
 
 		SocialWrapper.instance.ReportScore(300);
 		Application.internetReachability = NetworkReachability.NotReachable;

@@ -29,7 +29,7 @@ public class TimeAttackTests
 	public void FlipRacesTenPlanetsAndTheMenuShowsTheBestTime()
 	{
 		Play.Fresh();
-		Play.Run("wait 1", "click nextButton", "click nextButton");
+		Play.Run("wait 1", "click nextButton");
 		Assert.Equal("FLIP", Play.Text("characterFlipTitle"));
 		Assert.Equal("------", Play.Text("scoreText"));
 		Play.Run("click startButton", "wait 0.6");
@@ -84,7 +84,7 @@ public class TimeAttackTests
 	{
 		Play.Fresh();
 		PlayerPrefs.SetFloat("besttime", 3f);
-		Play.Run("wait 1", "click nextButton", "click nextButton", "click startButton", "wait 4");
+		Play.Run("wait 1", "click nextButton", "click startButton", "wait 4");
 		LandUntilTheEnd();
 		Assert.Equal(Game.PlayerMode.dead, Game.instance.playerMode);
 		Assert.False(Score.wasHighScore);
