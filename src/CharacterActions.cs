@@ -38,7 +38,7 @@ public class CharacterActions : MonoBehaviour {
 
     void SetupCharacterPrefab(GameObject prefab, Transform parent)
     {
-        GameObject go = Instantiate(prefab) as GameObject;
+        GameObject go = Instantiate(prefab);
         go.transform.SetParent(parent);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;

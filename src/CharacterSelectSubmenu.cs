@@ -42,7 +42,7 @@ public class CharacterSelectSubmenu : MonoBehaviour, ISubmenu
             case 2: prefab = profPrefab; break;
         }
 
-        current = GameObject.Instantiate(prefab, characterAnchor) as GameObject;
+        current = GameObject.Instantiate(prefab, characterAnchor);
         current.transform.localRotation = Quaternion.identity;
         current.transform.localPosition = Vector3.zero;
     }

@@ -93,7 +93,7 @@ public class CharacterSelectUI : MonoBehaviour {
             Destroy(spawnedCharacter);
         }
 
-        spawnedCharacter = Instantiate(prefab, Vector3.zero, Quaternion.identity, characterAnchor.transform) as GameObject;
+        spawnedCharacter = Instantiate(prefab, Vector3.zero, Quaternion.identity, characterAnchor.transform);
         spawnedCharacter.transform.localPosition = Vector3.zero;
     }
 

@@ -23,7 +23,7 @@ public class FrameTimeGraph : MonoBehaviour
 		else
 		{
 			//instantiate a new frameBar
-			newBar = GameObject.Instantiate(frameBarPrefab) as GameObject;
+			newBar = GameObject.Instantiate(frameBarPrefab);
 			newBar.transform.SetParent(gameObject.transform);
 		}
 

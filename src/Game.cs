@@ -95,13 +95,13 @@ public class Game : MonoBehaviour
             Destroy(trail);
         }
 
-        player = Instantiate(playerWrapper, Vector3.zero, Quaternion.identity) as GameObject;
+        player = Instantiate(playerWrapper, Vector3.zero, Quaternion.identity);
         player.name = "player";
         player.transform.SetParent(transform);
 
         GameObject shipToLoad = Unlocks.currentShip;
 
-        GameObject ship = Instantiate(shipToLoad, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject ship = Instantiate(shipToLoad, Vector3.zero, Quaternion.identity);
         ship.transform.SetParent(player.transform);
         ship.transform.localEulerAngles = new Vector3(90, 180, 0);
         ship.transform.localScale = Vector3.one * 0.17f;
@@ -440,7 +440,7 @@ public class Game : MonoBehaviour
 
     void NewTrail()
     {
-        trail = Instantiate(trails[Character.Current()], player.transform.position, Quaternion.identity) as GameObject;
+        trail = Instantiate(trails[Character.Current()], player.transform.position, Quaternion.identity);
         trail.transform.SetParent(transform);
     }
 

@@ -17,11 +17,11 @@ public class GameCanvasUI : MonoBehaviour {
         if(Game.instance.gameMode == Game.GameMode.normal)
         {
             print("spawning normal ui");
-            go = GameObject.Instantiate(normalUIPrefab, parentGroup.transform) as GameObject;
+            go = GameObject.Instantiate(normalUIPrefab, parentGroup.transform);
         }
         else
         {
-            go = GameObject.Instantiate(timedUIPrefab, parentGroup.transform) as GameObject;
+            go = GameObject.Instantiate(timedUIPrefab, parentGroup.transform);
         }
 
         // Placed first among siblings so that it draws beneath the other children of the group.

@@ -69,7 +69,7 @@ public class GameOverUI : MonoBehaviour {
             prefab = timedGameOverUIPrefab;
         }
 
-        instantiatedUI = Instantiate(prefab, this.transform) as GameObject;
+        instantiatedUI = Instantiate(prefab, this.transform);
         // The prefab must carry an IStartEnd component; the timeline calls End on it.
         currentController = instantiatedUI.GetComponent<IStartEnd>();
 

@@ -45,7 +45,7 @@ public class LeaderboardUI : MonoBehaviour {
         print("... leaderboard score request returned!");
         foreach (LeaderboardEntry e in entries)
         {
-            GameObject row = GameObject.Instantiate(leaderboardRowPrefab, tableContainer) as GameObject;
+            GameObject row = GameObject.Instantiate(leaderboardRowPrefab, tableContainer);
             // SendMessage calls Constructor on the row's components by name, so renaming that
             // method breaks this call silently.
             row.SendMessage("Constructor", e);

@@ -151,7 +151,7 @@ public class NormalGameOverUI : MonoBehaviour
     IEnumerator SpawnParticles()
     {
         yield return new WaitForSeconds(0.6f);
-        GameObject g = Instantiate(highscoreParticle, particleHolder.position, Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(highscoreParticle, particleHolder.position, Quaternion.identity);
         g.transform.SetParent(particleHolder);
         g.transform.localScale = Vector3.one;
         g.transform.localEulerAngles = Vector3.zero;

@@ -129,7 +129,7 @@ public class NormalScoreUI : MonoBehaviour
 	{
 		UpdatePlanets();
         
-        GameObject g = Instantiate(scorePopperPrefab, playerPosition, Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(scorePopperPrefab, playerPosition, Quaternion.identity);
         // The popper starts at the player and drifts away from the planet, showing the last added
         // score.
         g.GetComponent<ScorePopper>().Setup(Score.lastAddedScore, planetPosition);
@@ -152,19 +152,19 @@ public class NormalScoreUI : MonoBehaviour
     {
 
         Transform inARowTransform = ScreenManager.instance.inARowTransform;
-        GameObject skippedObj = Instantiate(inARowPrefab, inARowTransform.position, Quaternion.identity, inARowTransform) as GameObject;
+        Instantiate(inARowPrefab, inARowTransform.position, Quaternion.identity, inARowTransform);
     }
     
     public void SoFast()
     {
         Transform soFastTransform = ScreenManager.instance.soFastTransform;
-        GameObject skippedObj = Instantiate(soFastPrefab, soFastTransform.position, Quaternion.identity, soFastTransform) as GameObject;
+        Instantiate(soFastPrefab, soFastTransform.position, Quaternion.identity, soFastTransform);
     }
 
 	public void Skipped()
 	{
         Transform skippedTransform = ScreenManager.instance.skippedTransform;
-        GameObject skippedObj = Instantiate(skippedPrefab, skippedTransform.position, Quaternion.identity, skippedTransform) as GameObject;
+        Instantiate(skippedPrefab, skippedTransform.position, Quaternion.identity, skippedTransform);
 	}
 
 }

@@ -33,7 +33,7 @@ public class ShopItemUI : MonoBehaviour
     public void Constructor(ShipData myShip)
     {
         ship = myShip;
-        avatar = (GameObject)Instantiate(ship.shipPrefab);
+        avatar = Instantiate(ship.shipPrefab);
         avatar.transform.localScale = Vector3.one * 0.53f;
         // Subtracting Vector3.back moves the avatar toward +Z; Update later puts it at +0.5 Z.
         avatar.transform.position = transform.position - Vector3.back;

@@ -149,7 +149,7 @@ public class SocialWrapper : MonoBehaviour
 			LeaderboardEntry entry = new LeaderboardEntry();
 
 			entry.user = GetRandomChars(14, false) + GetRandomChars(4, true);
-			entry.score = (int)Random.Range(999, 99999);
+			entry.score = Random.Range(999, 99999);
 
 			entries[i] = entry;
 		}

@@ -136,7 +136,7 @@
 			}
 
 			AudioClip chosenClip = clips[Random.Range(0, clips.Length)];
-			GameObject newObj = Instantiate(soundPrefab) as GameObject;
+			GameObject newObj = Instantiate(soundPrefab);
 			AudioSource newSource = newObj.GetComponent<AudioSource>();
 
 			newSource.clip = chosenClip;

@@ -17,7 +17,7 @@ public class Starfield : MonoBehaviour {
         for (int i = 0; i < maxStars; i++) {
             points[i].position = RandomInsideCube();
             points[i].startSize = UnityEngine.Random.Range(0.1f, 0.55f);
-            points[i].startColor = (Color32)UnityEngine.Random.ColorHSV(0, 1, 0.3f, 0.7f, 0.8f, 0.8f);
+            points[i].startColor = UnityEngine.Random.ColorHSV(0, 1, 0.3f, 0.7f, 0.8f, 0.8f);
             // About one star in ten is pushed 25 units nearer the camera and drawn bigger.
             if (UnityEngine.Random.value > 0.9) {
                 points[i].position -= Vector3.forward * 25;

@@ -98,18 +98,18 @@ public class TimedScoreUI : MonoBehaviour {
     {
 
         Transform inARowTransform = ScreenManager.instance.inARowTransform;
-        GameObject skippedObj = Instantiate(inARowPrefab, inARowTransform.position, Quaternion.identity, inARowTransform) as GameObject;
+        Instantiate(inARowPrefab, inARowTransform.position, Quaternion.identity, inARowTransform);
     }
     
     public void SoFast()
     {
         Transform soFastTransform = ScreenManager.instance.soFastTransform;
-        GameObject skippedObj = Instantiate(soFastPrefab, soFastTransform.position, Quaternion.identity, soFastTransform) as GameObject;
+        Instantiate(soFastPrefab, soFastTransform.position, Quaternion.identity, soFastTransform);
     }
 
 	public void Skipped()
 	{
         Transform skippedTransform = ScreenManager.instance.skippedTransform;
-        GameObject skippedObj = Instantiate(skippedPrefab, skippedTransform.position, Quaternion.identity, skippedTransform) as GameObject;
+        Instantiate(skippedPrefab, skippedTransform.position, Quaternion.identity, skippedTransform);
 	}
 }
