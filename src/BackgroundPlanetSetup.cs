@@ -3,8 +3,7 @@ using UnityEngine;
 public class BackgroundPlanetSetup : MonoBehaviour {
 
     void Start() {
-        GameObject p = PlanetSpawner.instance.RandomBackgroundPlanet();
-        GameObject g = Instantiate(p);
+        GameObject g = Instantiate(PlanetSpawner.instance.RandomBackgroundPlanet());
 
         g.transform.SetParent(transform);
         // Applied after parenting, so the scale is relative to this object.

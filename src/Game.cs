@@ -99,9 +99,7 @@ public class Game : MonoBehaviour
         player.name = "player";
         player.transform.SetParent(transform);
 
-        GameObject shipToLoad = Unlocks.currentShip;
-
-        GameObject ship = Instantiate(shipToLoad, Vector3.zero, Quaternion.identity);
+        GameObject ship = Instantiate(Unlocks.currentShip, Vector3.zero, Quaternion.identity);
         ship.transform.SetParent(player.transform);
         ship.transform.localEulerAngles = new Vector3(90, 180, 0);
         ship.transform.localScale = Vector3.one * 0.17f;
@@ -454,8 +452,6 @@ public class Game : MonoBehaviour
         // convert input to time, rounded to the nearest millisecond
         System.TimeSpan span = System.TimeSpan.FromMilliseconds(System.Math.Round(input * 1000.0, System.MidpointRounding.AwayFromZero));
         string milliseconds = (span.Milliseconds / 10).ToString("D2");
-        string s = string.Format("{0:D2}:{1:D2}:{2}", span.Minutes, span.Seconds, milliseconds);
-
-        return s;
+        return string.Format("{0:D2}:{1:D2}:{2}", span.Minutes, span.Seconds, milliseconds);
     }
 }

@@ -36,8 +36,7 @@ public class GameCanvasUI : MonoBehaviour {
 
         rect = GetComponent<RectTransform>();
 
-        RectTransform r = GetComponent<RectTransform>();
-        r.sizeDelta = Camera.main.pixelRect.size;  
+        rect.sizeDelta = Camera.main.pixelRect.size;  
 
     }
 	
@@ -53,7 +52,6 @@ public class GameCanvasUI : MonoBehaviour {
         size = rect.rect.size;
 
         // Resized every frame so the canvas follows camera or resolution changes.
-        RectTransform d = GetComponent<RectTransform>();
-        d.sizeDelta = Camera.main.pixelRect.size;  
+        rect.sizeDelta = Camera.main.pixelRect.size;  
 	}
 }

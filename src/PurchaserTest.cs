@@ -50,9 +50,8 @@ public class PurchaserTest : MonoBehaviour {
         yield return new WaitUntil(purchaser.IsInitialized);
         Print("-- Purchaser Initialized");
 
-        Product[] p = purchaser.Products();
         string ships = string.Empty;
-        foreach(Product product in p)
+        foreach(Product product in purchaser.Products())
         {
             // Each line reads "id - True/False", where the flag is whether the product holds a
             // receipt.

@@ -17,8 +17,6 @@ public class UnlockData {
 
         currentShip = current;
 
-        var vals = ships.Values;
-        var keys = ships.Keys;
         var count = 0;
         // The first pass sizes the array exactly, so the second pass fills every slot.
         foreach(KeyValuePair<string, bool> pair in ships) if(pair.Value) count++;
