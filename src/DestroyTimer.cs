@@ -9,13 +9,13 @@ public class DestroyTimer : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		StartCoroutine(Destroy());
+		StartCoroutine(DestroyAfterTimer());
 	}
     
     /// <summary>
     /// The wait reads timer at the moment Start runs, so later changes have no effect.
     /// </summary>
-    IEnumerator Destroy()
+    IEnumerator DestroyAfterTimer()
     {
         yield return new WaitForSeconds(timer);
         Destroy(this.gameObject);

@@ -344,12 +344,12 @@ public class Game : MonoBehaviour
     
     void RepositionCamera(GameObject target, int distance)
     {
-        string name = "NewTarget";
+        string message = "NewTarget";
         if (distance > 1)
         {
-            name = "NewTargetFast";
+            message = "NewTargetFast";
         }
-        cam.SendMessage(name, target);
+        cam.SendMessage(message, target);
     }
 
     void PlayerDied()
@@ -408,9 +408,9 @@ public class Game : MonoBehaviour
         }
     }
 
-    void SpawnNextPlanet(List<GameObject> planet)
+    void SpawnNextPlanet(List<GameObject> planets)
     {
-        planetSpawner.SpawnNext(planet);
+        planetSpawner.SpawnNext(planets);
     }
 
     void OrbitPlayerPosition()
@@ -451,7 +451,7 @@ public class Game : MonoBehaviour
     {
         // convert input to time, rounded to the nearest millisecond
         System.TimeSpan span = System.TimeSpan.FromMilliseconds(System.Math.Round(input * 1000.0, System.MidpointRounding.AwayFromZero));
-        string milliseconds = (span.Milliseconds / 10).ToString("D2");
-        return string.Format("{0:D2}:{1:D2}:{2}", span.Minutes, span.Seconds, milliseconds);
+        string hundredths = (span.Milliseconds / 10).ToString("D2");
+        return string.Format("{0:D2}:{1:D2}:{2}", span.Minutes, span.Seconds, hundredths);
     }
 }

@@ -148,10 +148,10 @@ public class Achievements : MonoBehaviour
 		AchievementData achievementData = null;
 		for (int i = 0; i < this.db.achievements.Length; i++)
 		{
-			AchievementData achievementData2 = this.db.achievements[i];
-			if (achievementData2.name == name)
+			AchievementData entry = this.db.achievements[i];
+			if (entry.name == name)
 			{
-				achievementData = achievementData2;
+				achievementData = entry;
 				break;
 			}
 		}
@@ -180,28 +180,28 @@ public class Achievements : MonoBehaviour
 	/// <summary>
 	/// Already-claimed IDs return early, so repeated calls do not post again.
 	/// </summary>
-	private void Call(string savedname)
+	private void Call(string achievementID)
 	{
-		int num = 0;
-		while (num < this.cache.Length)
+		int index = 0;
+		while (index < this.cache.Length)
 		{
-			if (this.cache[num] == savedname)
+			if (this.cache[index] == achievementID)
 			{
 				return;
 			}
-			num++;
+			index++;
 		}
-		print("---- posting acheivement! " + savedname);
-		SocialWrapper.instance.ClaimAchievement(savedname);
+		print("---- posting acheivement! " + achievementID);
+		SocialWrapper.instance.ClaimAchievement(achievementID);
 		// Grows the cache by one and saves it right away, so the claim is remembered after a
 		// restart.
-		string[] array = new string[this.cache.Length + 1];
+		string[] newCache = new string[this.cache.Length + 1];
 		for (int i = 0; i < this.cache.Length; i++)
 		{
-			array[i] = this.cache[i];
+			newCache[i] = this.cache[i];
 		}
-		this.cache = array;
-		this.cache[this.cache.Length - 1] = savedname;
+		this.cache = newCache;
+		this.cache[this.cache.Length - 1] = achievementID;
 		this.SaveToPrefs();
 	}
 

@@ -93,12 +93,12 @@ public static class Unlocks
 		return string.Empty;
 	}
 
-	public static void UnlockByIAPName(string id)
+	public static void UnlockByIAPName(string iapName)
 	{
 		for (int i = 0; i < ships.Length; i++)
 		{
 			ShipData ship = ships[i];
-			if(ship.IAPID == id)
+			if(ship.IAPID == iapName)
 			{
 				Unlock(ship.id);
 				return;
@@ -186,12 +186,12 @@ public static class Unlocks
 
 			unlockTable = new Dictionary<string, bool>();
 
-			ShipData[] newestUnlocks = GetAllShips().ships;
+			ShipData[] newestShips = GetAllShips().ships;
 
-			for (int i = 0; i < newestUnlocks.Length; i++)
+			for (int i = 0; i < newestShips.Length; i++)
 			{
-				bool hasSavedUnlock = System.Array.IndexOf(data.unlockedShips, newestUnlocks[i].id) > -1 ? true : false;
-				unlockTable.Add(newestUnlocks[i].id, hasSavedUnlock);
+				bool hasSavedUnlock = System.Array.IndexOf(data.unlockedShips, newestShips[i].id) > -1 ? true : false;
+				unlockTable.Add(newestShips[i].id, hasSavedUnlock);
 			}
 
 
