@@ -6,7 +6,7 @@ public class BlinkText : MonoBehaviour {
     Text t;
     float blinkTimer = 0.3f;
     bool visible;
-    bool setting;
+    bool blinking;
 
     void Start()
     {
@@ -15,7 +15,7 @@ public class BlinkText : MonoBehaviour {
 
     void Update()
     {
-        if(!setting)
+        if(!blinking)
         {
             t.color = Color.white;
             return;
@@ -48,8 +48,8 @@ public class BlinkText : MonoBehaviour {
 
     }
 
-    public void Blink(bool s)
+    public void Blink(bool blink)
     {
-        setting = s;
+        blinking = blink;
     }
 }

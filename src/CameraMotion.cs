@@ -11,12 +11,12 @@ public class CameraMotion : MonoBehaviour {
     private Vector3 cameraOffset = new Vector3(0, 3.7f, -9);
     private float maxSpeedUp = 3;
 
-    private float x, y;
+    private float moveX, moveY;
 
     private void Update() {
         // A slow constant drift keeps the shader offsets moving even while the camera is still.
-        x += Time.deltaTime * 0.05f * 0.25f;
-        y += Time.deltaTime * 0.055f * 0.25f;
+        moveX += Time.deltaTime * 0.05f * 0.25f;
+        moveY += Time.deltaTime * 0.055f * 0.25f;
 
         if (target != null) {
             float d = (target.transform.position - transform.position + cameraOffset).magnitude;
@@ -43,12 +43,12 @@ public class CameraMotion : MonoBehaviour {
 
             // Camera travel is added to the offsets scaled by 0.025, so the background moves
             // slower than the world.
-            x += (transform.position.x - origin.x) * 0.025f;
-            y += (transform.position.y - origin.y) * 0.025f;
+            moveX += (transform.position.x - origin.x) * 0.025f;
+            moveY += (transform.position.y - origin.y) * 0.025f;
         }
 
-        Shader.SetGlobalFloat("MoveX", x);
-        Shader.SetGlobalFloat("MoveY", y);
+        Shader.SetGlobalFloat("MoveX", moveX);
+        Shader.SetGlobalFloat("MoveY", moveY);
     }
 
     public void NewTarget(GameObject g) {

@@ -9,7 +9,7 @@ public class Clock : MonoBehaviour
 
     public float realTime;
     public bool paused;
-    float deltaTracker;
+    float lastRealtime;
 
     void Start()
     {
@@ -54,7 +54,7 @@ public class Clock : MonoBehaviour
             
         }
 
-        realTime = Time.realtimeSinceStartup - deltaTracker;
-        deltaTracker = Time.realtimeSinceStartup;
+        realTime = Time.realtimeSinceStartup - lastRealtime;
+        lastRealtime = Time.realtimeSinceStartup;
     }
 }

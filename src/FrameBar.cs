@@ -12,11 +12,11 @@ public class FrameBar : MonoBehaviour
 
 	}
 
-	public void SetTime(float ms)
+	public void SetTime(float seconds)
 	{
 		if (rect == null) rect = GetComponent<RectTransform>();
 
-		time = ms * 1000;
+		time = seconds * 1000;
 		float fps = 1000f / time;
 
 		float b = scale(55, 20, 30, 60, fps);

@@ -27,18 +27,18 @@ public class FrustumPlane : MonoBehaviour {
     }
 
     public bool OutOfBounds(Vector2 pos) {
-        Rect cam = instance.GetCameraView();
-        if (pos.x < cam.xMin || pos.x > cam.xMax)
+        Rect view = instance.GetCameraView();
+        if (pos.x < view.xMin || pos.x > view.xMax)
             return true;
-        if (pos.y < cam.yMin || pos.y > cam.yMax)
+        if (pos.y < view.yMin || pos.y > view.yMax)
             return true;
 
         return false;
     }
 
     public bool OutOfBoundsLR(Vector2 pos) {
-        Rect cam = instance.GetCameraView();
-        if (pos.x < cam.xMin || pos.x > cam.xMax)
+        Rect view = instance.GetCameraView();
+        if (pos.x < view.xMin || pos.x > view.xMax)
             return true;
 
         return false;
@@ -50,10 +50,10 @@ public class FrustumPlane : MonoBehaviour {
     /// </summary>
     public bool OutOfBoundsPlayer(Vector2 pos) {
         float radius = 0.5f;
-        Rect cam = instance.GetCameraView();
-        if (pos.x + radius < cam.xMin || pos.x - radius > cam.xMax)
+        Rect view = instance.GetCameraView();
+        if (pos.x + radius < view.xMin || pos.x - radius > view.xMax)
             return true;
-        if (pos.y + radius < cam.yMin || pos.y - radius > cam.yMax)
+        if (pos.y + radius < view.yMin || pos.y - radius > view.yMax)
             return true;
 
         return false;
@@ -75,9 +75,9 @@ public class FrustumPlane : MonoBehaviour {
         // This equals the absolute camera z, the distance to the z = 0 plane.
         float distIntoScreen = (target - transform.position).magnitude;
 
-        float vertFOV = 2.0f * distIntoScreen * Mathf.Tan(cam.fieldOfView * 0.5f * Mathf.Deg2Rad);
-        float horFOV = vertFOV * cam.aspect;
-        Vector2 camViewSize = new Vector2(horFOV, vertFOV);
+        float viewHeight = 2.0f * distIntoScreen * Mathf.Tan(cam.fieldOfView * 0.5f * Mathf.Deg2Rad);
+        float viewWidth = viewHeight * cam.aspect;
+        Vector2 camViewSize = new Vector2(viewWidth, viewHeight);
 
         return new Rect(target - ((Vector3)camViewSize * 0.5f), camViewSize);
     }
@@ -90,9 +90,9 @@ public class FrustumPlane : MonoBehaviour {
         if (cam == null)
             cam = GetComponent<Camera>();
 
-        float vertFOV = 2.0f * distance * Mathf.Tan(cam.fieldOfView * 0.5f * Mathf.Deg2Rad);
-        float horFOV = vertFOV * cam.aspect;
-        Vector2 camViewSize = new Vector2(horFOV, vertFOV);
+        float viewHeight = 2.0f * distance * Mathf.Tan(cam.fieldOfView * 0.5f * Mathf.Deg2Rad);
+        float viewWidth = viewHeight * cam.aspect;
+        Vector2 camViewSize = new Vector2(viewWidth, viewHeight);
 
         Vector3 target = new Vector3(transform.position.x, transform.position.y, 0);
         return new Rect(target - ((Vector3)camViewSize * 0.5f), camViewSize);

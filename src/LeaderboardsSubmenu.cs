@@ -159,38 +159,38 @@ public class LeaderboardsSubmenu : MonoBehaviour, ISubmenu {
 
         
 
-        Vector2 locationDiff = content.anchoredPosition;
+        Vector2 contentPosition = content.anchoredPosition;
         motionDelta.x = 0;
-        locationDiff += motionDelta * Vector2.up * 3f;
+        contentPosition += motionDelta * Vector2.up * 3f;
 
         if (content.sizeDelta.y > parent.sizeDelta.y)
         {
             // Limits the scroll to the overflow height, so 500 of content in a 300 view allows 0
             // to 200.
-            locationDiff.y = Mathf.Clamp(locationDiff.y, 0, content.sizeDelta.y - parent.sizeDelta.y);
+            contentPosition.y = Mathf.Clamp(contentPosition.y, 0, content.sizeDelta.y - parent.sizeDelta.y);
         } else
         {
-            locationDiff.y = 0;
+            contentPosition.y = 0;
         }
 
         // Horizontal offset follows the scroller, up to 150 units.
-        locationDiff.x = normalizedPosition.x * 150f;
+        contentPosition.x = normalizedPosition.x * 150f;
 
-        content.anchoredPosition = locationDiff;
+        content.anchoredPosition = contentPosition;
 
         // Once the axis is chosen, the other axis is held at 0 so the table moves in one direction
         // only.
         if (hasPickedAxis) { 
             if(isVerticalScrollEvent)
             {
-                locationDiff.x = 0;
+                contentPosition.x = 0;
             } else
             {
-                locationDiff.y = 0;
+                contentPosition.y = 0;
             }
         }
 
-        content.anchoredPosition = locationDiff;
+        content.anchoredPosition = contentPosition;
 
 
 

@@ -22,15 +22,15 @@ public class MusicSequencer : MonoBehaviour
 
     void Update()
     {
-        int score = (int)Score.GetMultiplier();
+        int multiplier = (int)Score.GetMultiplier();
         
-        if (Input.GetKeyDown(KeyCode.Q) || score < levelTwo) {
+        if (Input.GetKeyDown(KeyCode.Q) || multiplier < levelTwo) {
             SetTrack(0);
         }
 
-        else if (Input.GetKeyDown(KeyCode.W) || score < levelThree) {
+        else if (Input.GetKeyDown(KeyCode.W) || multiplier < levelThree) {
             SetTrack(1);
-        } else if (Input.GetKeyDown(KeyCode.E) || score < levelFour) {
+        } else if (Input.GetKeyDown(KeyCode.E) || multiplier < levelFour) {
             SetTrack(2);
         } else
         {

@@ -18,7 +18,7 @@ public class PauseUI : MonoBehaviour
     private bool showConfirmation = false;
     private bool showPauseMenu = false;
     
-    private bool wantQuickQuit = false;
+    private bool wantQuickRestart = false;
     
     void Start()
     {
@@ -66,9 +66,9 @@ public class PauseUI : MonoBehaviour
     
     void ToggleState(GameObject[] objs, bool state)
     {
-        foreach(GameObject i in objs)
+        foreach(GameObject obj in objs)
         {
-            i.SetActive(state);
+            obj.SetActive(state);
         }
     }
     
@@ -76,7 +76,7 @@ public class PauseUI : MonoBehaviour
     {
         // The flag is read by the menu scene after the fade to choose between a quick restart and
         // a plain quit.
-        NewMainMenuController.quickRestart = wantQuickQuit;
+        NewMainMenuController.quickRestart = wantQuickRestart;
         Transition.instance.FadeToScene("menu");
     }
     
@@ -102,7 +102,7 @@ public class PauseUI : MonoBehaviour
     
     public void AskToQuit()
     {
-        wantQuickQuit = false;
+        wantQuickRestart = false;
         confirmDialog.SetActive(true);
         optionsScreen.SetActive(false);
         showConfirmation = true;
@@ -116,7 +116,7 @@ public class PauseUI : MonoBehaviour
     
     public void AskToQuickRestart()
     {
-        wantQuickQuit = true;
+        wantQuickRestart = true;
         confirmDialog.SetActive(true);
         optionsScreen.SetActive(false);
         showConfirmation = true;

@@ -5,7 +5,7 @@ public class Score {
     public delegate void FlatEvent();
     public static event FlatEvent OnScoreChange;
     public static event FlatEvent OnLivesChange;
-    public delegate void PositionEvent(Vector3 a, Vector3 b);
+    public delegate void PositionEvent(Vector3 planetPosition, Vector3 playerPosition);
     public static event PositionEvent OnPlanetsChange;
     public static event FlatEvent OnSkip;
     public static event FlatEvent OnFast;

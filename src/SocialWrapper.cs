@@ -167,13 +167,13 @@ public class SocialWrapper : MonoBehaviour
 
 	void LoadUsers(string tableID, IScore[] scores, SocialWrapper.OnLeaderboardData callback)
 	{
-		System.Collections.Generic.List<string> getUsers = new System.Collections.Generic.List<string>();
+		System.Collections.Generic.List<string> userIDs = new System.Collections.Generic.List<string>();
 		foreach (IScore s in scores)
 		{
-			getUsers.Add(s.userID);
+			userIDs.Add(s.userID);
 		}
 
-		Social.LoadUsers(getUsers.ToArray(), (IUserProfile[] users) =>
+		Social.LoadUsers(userIDs.ToArray(), (IUserProfile[] users) =>
 		{
 			Debug.Log("###!!! loaded users: " + users.Length + " in total");
 

@@ -65,12 +65,12 @@ public class Starfield : MonoBehaviour {
 
         Vector3 move = Vector3.up * -0.75f * Time.deltaTime;
 
-        int lag = 0;
+        int wraps = 0;
         for (int i = 0; i < points.Length; i++) {
             points[i].position += move;
 
             // At most about 11 wraps per frame. Later stars still move but wrap on a later frame.
-            if (lag > 10)
+            if (wraps > 10)
                 break;
 
             Vector3 spawnPoint = transform.position + zOffset * Vector3.forward;
@@ -80,15 +80,15 @@ public class Starfield : MonoBehaviour {
                 // Wraps a star that has dropped below the box back to the top, and does the same
                 // for the sides.
                 points[i].position += Vector3.up * spawnCube.y;
-                lag++;
+                wraps++;
             }
             if (points[i].position.x < (spawnPoint - halfBounds).x) {
                 points[i].position += Vector3.right * spawnCube.x;
-                lag++;
+                wraps++;
             }
             if (points[i].position.x > (spawnPoint + halfBounds).x) {
                 points[i].position -= Vector3.right * spawnCube.x;
-                lag++;
+                wraps++;
             }
         }
 

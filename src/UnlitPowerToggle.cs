@@ -11,7 +11,7 @@ public class UnlitPowerToggle : MonoBehaviour {
 
     public bool toggle;
 
-    float powerThresh;
+    float powerLevel;
 
 
 
@@ -26,7 +26,7 @@ public class UnlitPowerToggle : MonoBehaviour {
             materials.Add(m.material);
         }
         Toggle(toggle);
-        powerThresh = toggle ? 1 : 0;
+        powerLevel = toggle ? 1 : 0;
     }
 
     public void Toggle(bool val)
@@ -39,16 +39,16 @@ public class UnlitPowerToggle : MonoBehaviour {
         if(toggle)
         {
             // At 1.5 per second a full ramp from 0 to 1 takes about 0.67 seconds.
-            powerThresh = Mathf.Min(powerThresh + (Time.deltaTime * 1.5f), 1);
+            powerLevel = Mathf.Min(powerLevel + (Time.deltaTime * 1.5f), 1);
         } else
         {
-            powerThresh = Mathf.Max(powerThresh - (Time.deltaTime * 1.5f), 0);
+            powerLevel = Mathf.Max(powerLevel - (Time.deltaTime * 1.5f), 0);
         }
 
         bool light;
-        // Random jitter of ±0.3 around 0.5 makes the light flicker while powerThresh is between
+        // Random jitter of ±0.3 around 0.5 makes the light flicker while powerLevel is between
         // 0.2 and 0.8, and holds steady outside that band.
-        if(powerThresh + Random.Range(-0.3f, 0.3f) > 0.5f)
+        if(powerLevel + Random.Range(-0.3f, 0.3f) > 0.5f)
         {
             light = true;
         } else
