@@ -40,6 +40,6 @@ public class Character
         if (PlayerPrefs.HasKey("character"))
             current = PlayerPrefs.GetInt("character");
         else
-            Set(0);
+            Set((int)Type.Vivi);
     }
 }

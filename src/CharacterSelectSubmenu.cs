@@ -38,8 +38,8 @@ public class CharacterSelectSubmenu : MonoBehaviour, ISubmenu
         GameObject prefab = viviPrefab;
         switch (which)
         {
-            case 1: prefab = flipPrefab; break;
-            case 2: prefab = profPrefab; break;
+            case (int)Character.Type.Flip: prefab = flipPrefab; break;
+            case (int)Character.Type.Prof: prefab = profPrefab; break;
         }
 
         current = GameObject.Instantiate(prefab, characterAnchor);
@@ -62,7 +62,7 @@ public class CharacterSelectSubmenu : MonoBehaviour, ISubmenu
         // The +3 keeps the value non-negative before the modulo, so from 0 with -1 it gives 2.
         internalIndex = (internalIndex + direction + 3) % 3;
         SpawnCharacter(internalIndex);
-        if (internalIndex != 2)
+        if (internalIndex != (int)Character.Type.Prof)
         {
             Character.Set(internalIndex);
         }
@@ -74,7 +74,7 @@ public class CharacterSelectSubmenu : MonoBehaviour, ISubmenu
         // Steps on one place and wraps from 2 to 0.
         internalIndex = (internalIndex + 1) % 3;
         SpawnCharacter(internalIndex);
-        if (internalIndex != 2)
+        if (internalIndex != (int)Character.Type.Prof)
         {
             Character.Set(internalIndex);
         }

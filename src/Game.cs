@@ -108,7 +108,7 @@ public class Game : MonoBehaviour
     public void Activate()
     {
         active = true;
-        if (Character.Current() == 0)
+        if (Character.Current() == (int)Character.Type.Vivi)
         {
             gameMode = GameMode.normal;
             Sound.instance.SoundEngage();

@@ -28,7 +28,7 @@ public class LeaderboardsSubmenu : MonoBehaviour, ISubmenu {
         title.text = "Leaderboards";
         statusText.text = string.Empty;
 
-        if(Character.Current() == 0)
+        if(Character.Current() == (int)Character.Type.Vivi)
         {
             tableIndex = 0;
         } else

@@ -256,19 +256,19 @@ public class NewMainMenuController : MonoBehaviour, IBeginDragHandler, IEndDragH
 	/// </summary>
 	public void SetGameModeTitle(int whichCharacter) {
 	
-		classicModeTitle.SetActive(whichCharacter == 0);
-		timeAttackModeTitle.SetActive(whichCharacter == 1);
-		classifiedModeTitle.SetActive(whichCharacter == 2);
+		classicModeTitle.SetActive(whichCharacter == (int) Character.Type.Vivi);
+		timeAttackModeTitle.SetActive(whichCharacter == (int) Character.Type.Flip);
+		classifiedModeTitle.SetActive(whichCharacter == (int) Character.Type.Prof);
 
-		highScoreTitle.SetActive(whichCharacter == 0);
-		bestTimeTitle.SetActive(whichCharacter == 1);		
+		highScoreTitle.SetActive(whichCharacter == (int) Character.Type.Vivi);
+		bestTimeTitle.SetActive(whichCharacter == (int) Character.Type.Flip);		
 		scoreText.enabled = true;
 
 		switch (whichCharacter) {
-			case 0:
+			case (int) Character.Type.Vivi:
 				scoreText.text = Score.GetHighScore().ToString();
 			break;
-			case 1:
+			case (int) Character.Type.Flip:
 				// 9999 is treated as the "no best time yet" value and shown as dashes.
 				if (Score.GetBestTime() == 9999.0f) {
 					scoreText.text = "------";	
@@ -276,15 +276,15 @@ public class NewMainMenuController : MonoBehaviour, IBeginDragHandler, IEndDragH
 					scoreText.text = Game.ConvertFloatToTime(Score.GetBestTime());
 				}
 			break;
-			case 2:
+			case (int) Character.Type.Prof:
 				scoreText.text = "LOCKED";
 			break;
 		}
 
 
-		characterViviTitle.SetActive(whichCharacter == 0);
-		characterFlipTitle.SetActive(whichCharacter == 1);
-		characterProfTitle.SetActive(whichCharacter == 2);
+		characterViviTitle.SetActive(whichCharacter == (int) Character.Type.Vivi);
+		characterFlipTitle.SetActive(whichCharacter == (int) Character.Type.Flip);
+		characterProfTitle.SetActive(whichCharacter == (int) Character.Type.Prof);
 
 		startButton.enabled = (whichCharacter != (int) Character.Type.Prof);
 		startButtonUnlitToggle.Toggle(whichCharacter != (int) Character.Type.Prof);
