@@ -72,13 +72,7 @@ public class CharacterSelectSubmenu : MonoBehaviour, ISubmenu
     public void OnNextPressed()
     {
         // Steps on one place and wraps from 2 to 0.
-        internalIndex = (internalIndex + 1) % 3;
-        SpawnCharacter(internalIndex);
-        if (internalIndex != (int)Character.Type.Prof)
-        {
-            Character.Set(internalIndex);
-        }
-        controller.SetGameModeTitle(internalIndex);
+        Flick(1);
     }
 
     void Update()
